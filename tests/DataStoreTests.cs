@@ -100,5 +100,17 @@ namespace EVSANO.DataAccess.Tests
             Assert.Throws<InvalidCastException>(() => store.GetAllByType<Shelf>(typeof(Book)));
         }
 
+        [Fact]
+        public async Task RolledBackWritesAreGoneAndCommittedOnesStay()
+        {
+            var transaction = store.BeginTransaction();
+            await store.CreateAsync(new Shelf { Name = "Gone" });
+            transaction.Rollback();
+            context.ChangeTracker.Clear();
+            transaction = store.BeginTransaction();
+            await store.CreateAsync(new Shelf { Name = "Kept" });
+            transaction.Commit();
+            Assert.Equal(new[] { "Kept" }, await Names(store.GetAll<Shelf>()));
+        }
     }
 }

@@ -56,5 +56,9 @@ namespace EVSANO.DataAccess.Impl
             await context.SaveChangesAsync();
         }
 
+        public IDataTransaction BeginTransaction()
+        {
+            return new DataTransaction(context.Database.BeginTransaction());
+        }
     }
 }
