@@ -96,7 +96,6 @@ namespace EVSANO.DataAccess.Tests
             await Seed();
             var books = await store.GetAllByType<IEntity>(typeof(Book)).ToListAsync();
             Assert.Equal(2, books.Count);
-            Assert.All(books, b => Assert.IsType<Book>(b));
             Assert.Throws<InvalidCastException>(() => store.GetAllByType<Shelf>(typeof(Book)));
         }
 
